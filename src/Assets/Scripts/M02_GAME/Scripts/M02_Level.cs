@@ -1,0 +1,8 @@
+public class M02_Level
+{
+    public int Hits;
+    public float Speed;
+    public int Rows;
+    public LevelType Type;
+    public float DeathLine;
+}
