@@ -1,6 +1,8 @@
 using UnityEngine;
 
 
+public enum M03_HexagonType { Blue = 1, Red = 2, Grey_O = 3, Grey_X = 4, Blue_X = 5, Red_O = 6, Grey_XO = 7, Purple = 8, Red_X = 9, Blue_O = 10, Bonus_Blue = 11, Bonus_Red = 12 }
+
 public class M03_Hexagon : MonoBehaviour
 {
     public M03_HexagonType Type;

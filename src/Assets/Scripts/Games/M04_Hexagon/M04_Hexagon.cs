@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum M04_HexagonType { Random = 0, Grey_O = 1, Grey_X = 2, Grey_SQ = 3, Blue = 4, Red = 5, Yellow = 6, Grey_XO = 7, Grey_XSQ = 8, Grey_OSQ = 9, Blue_X = 10, Blue_O = 11, Blue_SQ = 12, Red_X = 13, Red_O = 14, Red_SQ = 15, Yellow_X = 16, Yellow_O = 17, Yellow_SQ = 18, Purple = 19, Green = 20, Orange = 21, Bonus_Blue = 22, Bonus_Red = 23 }
+
 public class M04_Hexagon : MonoBehaviour
 {
     public M04_HexagonType Type;

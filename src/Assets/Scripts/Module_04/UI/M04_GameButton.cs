@@ -1,6 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum M04_GameButtonType { Cross = 0, Circle = 1, Square = 2, Red = 3, Blue = 4, Yellow = 5 }
+
+public delegate void M04_GameButtonPressedEventHandler(M04_GameButtonType type);
+
 public class M04_GameButton : MonoBehaviour
 {
     #region public fields

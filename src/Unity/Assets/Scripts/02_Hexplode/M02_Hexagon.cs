@@ -2,6 +2,8 @@ using UnityEngine;
 
 public enum M02_HexagonType { Blue = 1, Red = 2, Grey_O = 3, Grey_X = 4, Blue_X = 5, Red_O = 6, Grey_XO = 7, Purple = 8, Red_X = 9, Blue_O = 10, Bonus_Blue = 11, Bonus_Red = 12 }
 
+public delegate void GameHexagonEventHandler(M02_Hexagon hexagon);
+
 public class M02_Hexagon : MonoBehaviour
 {
     // ================================

@@ -62,12 +62,12 @@ public class M04_GameManager : MonoBehaviour
             hex.Type == M04_HexagonType.Bonus_Red)
         {
             CurrentHits++;
-            hex.DestroyHexagon();
+            hex.DestroyHexagon(false);
         }
         else
         {
             IsPlaying = false;
-            hex.DestroyHexagon();
+            hex.DestroyHexagon(false);
 
             StartCoroutine(EndGame());
         }
