@@ -9,6 +9,12 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
         public string tag
         {
             get { return gameObject.tag; }

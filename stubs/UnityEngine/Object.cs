@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
 
         internal bool destroyed;
 
