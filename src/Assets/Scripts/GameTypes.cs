@@ -1,6 +1,6 @@
 public enum LevelType { Simple, Complex01, Complex02, Bonus }
 
-public enum GameButtonType { Cross, Circle, Red, Blue, Yellow }
+public enum GameButtonType { Cross, Circle, Red, Blue }
 
 public enum BonusType { Combo_x10, Combo_x50, Combo_x100 }
 

@@ -91,7 +91,7 @@ public class M02_GameButton : MonoBehaviour
                 OnClick();
             }
 
-            if (Input.GetKeyDown(KeyCode.V) && Type == GameButtonType.Yellow)
+            if (Input.GetKeyDown(KeyCode.V) && Type == GameButtonType.Circle)
             {
                 OnClick();
             }

@@ -80,7 +80,7 @@ public class M03_GameButton : MonoBehaviour
                 OnClick();
             }
 
-            if (Input.GetKeyDown(KeyCode.V) && Type == GameButtonType.Yellow)
+            if (Input.GetKeyDown(KeyCode.V) && Type == GameButtonType.Circle)
             {
                 OnClick();
             }
