@@ -119,7 +119,8 @@ public static class Scene
         {
             GameObject prefab = new GameObject("HEX_" + name);
             prefab.tag = "Hexagon";
-            prefab.AddComponent<BoxCollider2D>();
+            // A thin box: a hexagon crosses when it reaches the death line; no frame's step can jump over it.
+            prefab.AddComponent<BoxCollider2D>().size = new Vector2(1.4f, 0.2f);
             Part<SpriteRenderer>(prefab, "Content");
             Part<ParticleSystem>(prefab, "Particles");
             Engine.RegisterAsset("Prefabs/HEX/" + prefab.name, prefab);

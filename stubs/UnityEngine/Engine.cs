@@ -169,6 +169,11 @@ namespace UnityEngine
                 }
             }
 
+            foreach (Component component in gameObject.components)
+            {
+                component.destroyed = true;
+            }
+
             gameObject.destroyed = true;
             gameObject.transform.Attach(null);
             objects.Remove(gameObject);
