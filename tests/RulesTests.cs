@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The rules the modes rest on, each group in one test.
+public class RulesTests
+{
+    [Fact]
+    public void EachGameManagerClearsTheRightCombinationAndNotOneWithAnExtraButton()
+    {
+        for (int mode = 0; mode <= 4; mode++)
+        {
+            using Game game = new Game(mode == 0 ? null : "M01_BestScore=1000\n");
+            game.Do("click Play", "click Play" + Math.Max(mode, 1));
+            game.Lowest();
+            List<GameObject> lowest = LowestOfEachLane();
+
+            // The misses raise the death line; with its trigger off no crossing ends the game meanwhile.
+            Player.Shown<BoxCollider2D>().Single(box => box.isTrigger).enabled = false;
+
+            foreach (GameObject hexagon in lowest)
+            {
+                MonoBehaviour script = hexagon.GetComponent<MonoBehaviour>();
+                FieldInfo type = script.GetType().GetField("Type");
+                type.SetValue(script, Enum.Parse(type.FieldType, "Red_O"));
+            }
+
+            // Mode 2 holds a press a quarter second for each lane's two-part hexagon.
+            Assert.Contains("sound FX_GAME_Error", game.Do("x v c", mode == 2 ? "wait 0.5" : "wait 0.3"));
+            Assert.Equal(lowest, LowestOfEachLane());
+
+            string cleared = game.Do("x v", "wait 0.3");
+            Assert.Contains("sound FX_GAME_Crystal01", cleared);
+            Assert.DoesNotContain("sound FX_GAME_Error", cleared);
+            Assert.Empty(lowest.Intersect(LowestOfEachLane()));
+        }
+    }
+
+    [Fact]
+    public void BonusLevelsLoseNothingOnACrossingAndGiveABombOrPointsFor25Hits()
+    {
+        using Game game = new Game("M02_BestScore=1000\n");
+        game.Do("click Play", "click Play1");
+
+        for (int level = 1; level <= 2; level++)
+        {
+            M01_GameManager.CurrentHits = M01_GameManager.NextHits;
+            game.Do("wait 2");
+        }
+
+        Assert.Equal(LevelType.Bonus, M01_Levels.Current.Type);
+        Assert.DoesNotContain("[Cross]", game.Screen);
+        int hits = M01_GameManager.CurrentHits;
+        string crossings = game.Do("wait 3");
+        Assert.StartsWith("== Game (mode 1)", game.Screen);
+        Assert.DoesNotContain("sound FX_GAME_Defeat", crossings);
+        Assert.True(M01_GameManager.CurrentHits > hits);
+
+        M01_GameManager.BonusHits = 24;
+        game.Hit();
+        Assert.Equal(2, M01_GameManager.Bombs);
+        Assert.Contains("TextBonusHits: !! NEW BOMB !!", game.Screen);
+
+        M01_GameManager.IsBombAchieved = false;
+        M01_GameManager.BonusHits = 24;
+        M01_GameManager.Bombs = 3;
+        int score = M01_GameManager.CurrentScore;
+        game.Hit();
+        Assert.Equal(3, M01_GameManager.Bombs);
+        Assert.True(M01_GameManager.CurrentScore >= score + 30000);
+        Assert.Contains("TextBonusHits: + 30,000 POINTS", game.Screen);
+    }
+
+    [Fact]
+    public void Mode4OffersOnlyHexagonsItsButtonsClearAndChangesTheButtonsAtALevelUp()
+    {
+        using Game game = new Game("M01_BestScore=1000\n");
+        game.Do("click Play", "click Play4");
+        Assert.Contains("[Button1 Cross] [Button2 Red] [Button3 Blue] [Button4 Circle]", game.Screen);
+
+        for (int level = 0; level <= 2; level++)
+        {
+            if (level > 0)
+            {
+                M04_GameManager.CurrentHits = M04_GameManager.NextHits;
+                game.Do("wait 2");
+            }
+
+            string[] buttons = Player.Shown<M04_GameButton>().Select(b => b.Type.ToString()).ToArray();
+            Assert.Equal(4, buttons.Distinct().Count());
+
+            for (int i = 0; i < 12; i++)
+            {
+                foreach (string type in Player.Hexagons().Select(h => h.Key))
+                {
+                    Assert.Subset(new HashSet<string>(buttons), new HashSet<string>(Game.ButtonsFor(type)));
+                }
+
+                game.Hit();
+            }
+        }
+
+        Assert.Equal(LevelType.Complex01, M04_Levels.Current.Type);
+        Assert.DoesNotContain("[Button1 Cross] [Button2 Red] [Button3 Blue] [Button4 Circle]", game.Screen);
+    }
+
+    [Fact]
+    public void TheDeathLineRisesOnAMissFallsOnAHitAndStaysWithinItsLimits()
+    {
+        using Game game = new Game("M02_BestScore=1000\n");
+        game.Do("click Play", "click Play1");
+        M01_DeathLine deathLine = Player.Shown<M01_DeathLine>().Single();
+        Assert.Equal(-7f, deathLine.transform.localPosition.y);
+
+        // Without hexagons only the line's own rules act.
+        Player.Shown<M01_Generator>().Single().gameObject.SetActive(false);
+        M01_Generator.Hexagons.Clear();
+
+        deathLine.Right();
+        game.Do("wait 0.5");
+        Assert.Equal(-7f, deathLine.transform.localPosition.y);
+
+        Assert.Contains("sound FX_GAME_Error", game.Do("z", "wait 0.3"));
+        Assert.InRange(deathLine.transform.localPosition.y, -6.1f, -5.9f);
+
+        deathLine.Right();
+        game.Do("wait 0.5");
+        Assert.Equal(-7f, deathLine.transform.localPosition.y);
+
+        for (int i = 0; i < 10; i++)
+        {
+            game.Do("z", "wait 0.3");
+            Assert.InRange(deathLine.transform.localPosition.y, -7f, 0f);
+        }
+
+        Assert.Equal(0f, deathLine.transform.localPosition.y);
+    }
+
+    private static List<GameObject> LowestOfEachLane()
+    {
+        if (ModeSelector.CurrentMode == 2)
+        {
+            return M02_Generator.Left.Hexagons.Take(1).Concat(M02_Generator.Right.Hexagons.Take(1)).ToList();
+        }
+
+        return new List<GameObject> { Game.LowestHexagon() };
+    }
+}
