@@ -9,17 +9,9 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
-        public override string name
-        {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
+        public override string name => gameObject.name;
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
+        public string tag => gameObject.tag;
 
         public T GetComponent<T>() where T : class
         {

@@ -37,11 +37,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object obj)
-        {
-            return !IsNull(obj);
-        }
-
         public override bool Equals(object other)
         {
             return other is Object obj ? this == obj : other == null && IsNull(this);

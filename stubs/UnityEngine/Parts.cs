@@ -47,7 +47,6 @@ namespace UnityEngine
     public class SpriteRenderer : Component
     {
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
     public class AudioClip : Object
