@@ -81,6 +81,8 @@ public class RulesTests
         game.Do("click Play", "click Play4");
         Assert.Contains("[Button1 Cross] [Button2 Red] [Button3 Blue] [Button4 Circle]", game.Screen);
 
+        string[] before = null;
+
         for (int level = 0; level <= 2; level++)
         {
             if (level > 0)
@@ -91,6 +93,8 @@ public class RulesTests
 
             string[] buttons = Player.Shown<M04_GameButton>().Select(b => b.Type.ToString()).ToArray();
             Assert.Equal(4, buttons.Distinct().Count());
+            Assert.NotEqual(before?[0], buttons[0]);
+            before = buttons;
 
             for (int i = 0; i < 12; i++)
             {
@@ -104,7 +108,6 @@ public class RulesTests
         }
 
         Assert.Equal(LevelType.Complex01, M04_Levels.Current.Type);
-        Assert.DoesNotContain("[Button1 Cross] [Button2 Red] [Button3 Blue] [Button4 Circle]", game.Screen);
     }
 
     [Fact]
