@@ -84,7 +84,7 @@ public class Player
             screen.AppendLine(text.name + ": " + text.text);
         }
 
-        screen.AppendLine(string.Join(" ", Buttons().Select(b => "[" + b.name + (b.GetComponent<M04_GameButton>() != null ? " " + b.GetComponent<M04_GameButton>().Type : "") + "]")));
+        screen.AppendLine(string.Join(" ", Buttons().Select(b => "[" + b.name + (b.GetComponent<M04_GameButton>() is M04_GameButton curse ? " " + curse.Type : "") + "]")));
 
         if (GUIManager.CurrentScreen == GUIScreenType.Game)
         {

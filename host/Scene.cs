@@ -278,7 +278,7 @@ public static class Scene
 
     private static void Click(Component screen, string name, UnityAction onClick)
     {
-        Part<Button>(screen.gameObject, name).onClick.AddListener(onClick);
+        Click(screen.gameObject, name, onClick);
     }
 
     private static void Click(GameObject screen, string name, UnityAction onClick)
