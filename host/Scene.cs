@@ -319,8 +319,11 @@ public static class Scene
         }
     }
 
+    // Each generator stands 5 above its mode's origin, the death line's top limit: a hexagon's fast fall to its lane's -5 ends there.
     private static void Rows(GameObject generator, int count, float spacing)
     {
+        generator.transform.localPosition = new Vector3(generator.transform.localPosition.x, 5f);
+
         for (int i = 0; i < count; i++)
         {
             Child(generator, "Row" + (i + 1)).transform.localPosition = new Vector3((i - (count - 1) / 2f) * spacing, 0f);

@@ -108,7 +108,7 @@ public sealed class Game : IDisposable
     // A key that clears none of the lowest hexagons of each lane.
     public string Miss()
     {
-        IEnumerable<string> lowest = Player.Hexagons().OrderBy(h => h.Value).Select(h => h.Key).GroupBy(type => type.Split(' ')[0]).Select(lane => lane.First());
+        IEnumerable<string> lowest = Player.Hexagons().OrderBy(h => h.Value).Select(h => h.Key).GroupBy(type => type.Contains(' ') ? type.Split(' ')[0] : string.Empty).Select(lane => lane.First());
         string needed = string.Concat(lowest.Select(KeysFor));
         return Do("zxcv".First(key => !needed.Contains(key)).ToString(), "wait 0.1");
     }

@@ -53,7 +53,17 @@ public class ModesTests
         Assert.Contains("TextCurrentHits: 1", game.Screen);
         Assert.Contains("TextCombo: X1", game.Screen);
 
-        Assert.Contains("sound FX_GAME_Error", game.Miss());
+        // A miss a unit below the end of the fast fall: the risen line stays below the hexagon.
+        game.Lowest();
+
+        for (int i = 0; i < 100 && Game.LowestHexagon().transform.localPosition.y > -6.2f; i++)
+        {
+            game.Do("wait 0.02");
+        }
+
+        string missed = game.Miss() + game.Do("wait 0.5");
+        Assert.Contains("sound FX_GAME_Error", missed);
+        Assert.DoesNotContain("sound FX_GAME_Defeat", missed);
         Assert.Contains("TextCurrentHits: 0", game.Screen);
         Assert.Contains("TextCombo: X0", game.Screen);
 
