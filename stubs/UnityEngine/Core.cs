@@ -170,6 +170,11 @@ namespace UnityEngine
         {
             Engine.Output.WriteLine(message);
         }
+
+        public static void LogException(System.Exception exception)
+        {
+            Log(exception.GetType().Name + ": " + exception.Message);
+        }
     }
 
     public static class Application

@@ -18,7 +18,14 @@ namespace UnityEngine.Events
         {
             foreach (UnityAction call in listeners.ToArray())
             {
-                call();
+                try
+                {
+                    call();
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }
