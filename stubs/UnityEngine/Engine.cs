@@ -12,7 +12,7 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
 
         public static TextWriter Output = Console.Out;
-        public static string PrefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "UltimateHexagon", "PlayerPrefs.txt");
+        public static string PrefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "UltimateHexagon", "PlayerPrefs.txt");
         public static string Version = "1.0";
         public static bool QuitRequested;
 
