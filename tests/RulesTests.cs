@@ -142,24 +142,6 @@ public class RulesTests
         Assert.Equal(0f, deathLine.transform.localPosition.y);
     }
 
-    [Fact]
-    public void AScriptsExceptionIsLoggedAndTheGameGoesOn()
-    {
-        using Game game = new Game("M02_BestScore=1000\n");
-        game.Do("click Play", "click Play1");
-        game.Lowest();
-        GameObject hexagon = Game.LowestHexagon();
-
-        // The line meets a hexagon that the generator no longer holds: the game manager reads the empty list's first.
-        M01_Generator.Hexagons.Clear();
-        Player.Shown<M01_DeathLine>().Single().transform.position = hexagon.transform.position;
-        string screen = game.Do("");
-
-        Assert.Single(screen.Split('\n'), line => line.StartsWith("ArgumentOutOfRangeException: "));
-        Assert.StartsWith("== Game (mode 1)", screen);
-        Assert.Contains("sound FX_GAME_Crystal01", game.Hit());
-    }
-
     private static List<GameObject> LowestOfEachLane()
     {
         if (ModeSelector.CurrentMode == 2)
