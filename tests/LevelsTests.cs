@@ -28,4 +28,28 @@ public class LevelsTests
         Assert.Equal(1.50f, M01_Levels.levels[30].Speed);
         M01_GameManager.CurrentLevel = 0;
     }
+
+    [Fact]
+    public void Modes2To4LevelsPastTheTableLeaveTheTableAsItIs()
+    {
+        new M02_Levels();
+        new M03_Levels();
+        new M04_Levels();
+        float[] speeds = { M02_Levels.Left[49].Speed, M03_Levels.levels[49].Speed, M04_Levels.levels[49].Speed };
+
+        // Levels 59 and 79 both repeat the table's last level, each with its own extra speed.
+        foreach (int level in new[] { 0, 59, 79 })
+        {
+            M02_GameManager.CurrentLevel = M03_GameManager.CurrentLevel = M04_GameManager.CurrentLevel = level;
+            float[] current = { M02_Levels.CurrentLeft.Speed, M03_Levels.Current.Speed, M04_Levels.Current.Speed };
+
+            for (int mode = 0; level > 0 && mode < 3; mode++)
+            {
+                Assert.Equal(speeds[mode] + (level - 50) * 0.1f, current[mode], 3);
+            }
+        }
+
+        Assert.Equal(speeds, new[] { M02_Levels.Left[49].Speed, M03_Levels.levels[49].Speed, M04_Levels.levels[49].Speed });
+        M02_GameManager.CurrentLevel = M03_GameManager.CurrentLevel = M04_GameManager.CurrentLevel = 0;
+    }
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using UnityEngine;
 using Xunit;
 
 // One short test a job of the game modes.
@@ -76,6 +77,12 @@ public class ModesTests
 
         // The level popup; a combo popup that ends meanwhile hides it, as in the game, but its text stays.
         Assert.Equal("LEVEL 2", Game.PopUp().text);
+
+        // The background fades from its own colour to the level's, not from a clear black.
+        foreach (SpriteRenderer background in Player.Shown<M02_Background>().Select(b => b.Background).Concat(Player.Shown<M03_Background>().Select(b => b.Background)))
+        {
+            Assert.True(background.color.a > 0.9f);
+        }
 
         game.Do("wait 20");
         int score = Score(mode);

@@ -108,6 +108,52 @@ public class RulesTests
         }
 
         Assert.Equal(LevelType.Complex01, M04_Levels.Current.Type);
+
+        // Two-colour hexagons come whenever both colours are on the buttons, whichever buttons hold them.
+        M04_GameButton[] gameButtons = Player.Shown<M04_GameButton>().ToArray();
+        M04_GameButtonType[] types = { M04_GameButtonType.Cross, M04_GameButtonType.Blue, M04_GameButtonType.Yellow, M04_GameButtonType.Red };
+
+        for (int i = 0; i < 4; i++)
+        {
+            gameButtons[i].Type = types[i];
+        }
+
+        M04_Generator generator = Player.Shown<M04_Generator>().Single();
+        typeof(M04_Generator).GetMethod("M04_GameButtons_OnChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(generator, null);
+
+        for (int i = 0; i < 300; i++)
+        {
+            generator.Generate();
+        }
+
+        Assert.Subset(new HashSet<string>(Player.Hexagons().Select(h => h.Key)), new HashSet<string> { "Purple", "Green", "Orange" });
+    }
+
+    [Fact]
+    public void SimpleLevelsDrawAnyTypeButTheLastOne()
+    {
+        foreach (int mode in new[] { 1, 3 })
+        {
+            using Game game = new Game("M02_BestScore=1000\n");
+            game.Do("click Play", "click Play" + mode);
+            int first = Player.Hexagons().Count();
+
+            for (int i = 0; i < 30; i++)
+            {
+                if (mode == 1)
+                {
+                    Player.Shown<M01_Generator>().Single().Generate();
+                }
+                else
+                {
+                    Player.Shown<M03_Generator>().Single().Generate();
+                }
+            }
+
+            string[] types = Player.Hexagons().Skip(first).Select(h => h.Key).ToArray();
+            Assert.All(types.Skip(1).Zip(types), pair => Assert.NotEqual(pair.First, pair.Second));
+            Assert.Contains(types.Skip(1).Zip(types), pair => pair.First != "Red" && pair.Second != "Red");
+        }
     }
 
     [Fact]

@@ -108,10 +108,10 @@ public class M01_Generator : MonoBehaviour
         {
             case LevelType.Simple:
 
-                while (currentType == lastType)
+                do
                 {
                     currentType = (M01_HexagonType)Random.Range(1, 5);
-                }
+                } while (currentType == lastType);
 
                 break;
 

@@ -102,10 +102,10 @@ public class M03_Generator : MonoBehaviour
         switch (levelType)
         {
             case LevelType.Simple:
-                while (type == lastType)
+                do
                 {
                     type = (M03_HexagonType)Random.Range(1, 5);
-                }
+                } while (type == lastType);
                 break;
             case LevelType.Complex01:
             case LevelType.Complex02:

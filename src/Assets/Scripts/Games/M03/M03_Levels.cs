@@ -39,7 +39,7 @@ public class M03_Levels
         M03_Level last = levels[levels.Length - 1];
         int difLevel = M03_GameManager.CurrentLevel - levels.Length;
         int levelIndex = levels.Length - LIST_REPEAT_SIZE + (M03_GameManager.CurrentLevel % LIST_REPEAT_SIZE);
-        M03_Level newLevel = levels[levelIndex];
+        M03_Level newLevel = new M03_Level() { Hits = levels[levelIndex].Hits, Speed = levels[levelIndex].Speed, Rows = levels[levelIndex].Rows, Type = levels[levelIndex].Type, DeathLine = levels[levelIndex].DeathLine };
         newLevel.Hits = last.Hits + (difLevel * (newLevel.Type == LevelType.Simple ? 50 : 20));
         newLevel.Speed = levels[levelIndex].Speed + (difLevel * 0.1f);
         newLevel.DeathLine = -7;

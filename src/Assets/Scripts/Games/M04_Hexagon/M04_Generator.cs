@@ -337,23 +337,23 @@ public class M04_Generator : MonoBehaviour
                     break;
             }
         }
-        if (buttons[0].ToString().Contains("Red"))
+        if (buttons.Contains(M04_GameButtonType.Red))
         {
-            if (buttons[1].ToString().Contains("Blue") || buttons[2].ToString().Contains("Blue") || buttons[3].ToString().Contains("Blue"))
+            if (buttons.Contains(M04_GameButtonType.Blue))
             {
                 AddType(M04_HexagonType.Purple);
             }
         }
-        if (buttons[0].ToString().Contains("Blue"))
+        if (buttons.Contains(M04_GameButtonType.Blue))
         {
-            if (buttons[1].ToString().Contains("Yellow") || buttons[2].ToString().Contains("Yellow") || buttons[3].ToString().Contains("Yellow"))
+            if (buttons.Contains(M04_GameButtonType.Yellow))
             {
                 AddType(M04_HexagonType.Green);
             }
         }
-        if (buttons[0].ToString().Contains("Red"))
+        if (buttons.Contains(M04_GameButtonType.Red))
         {
-            if (buttons[1].ToString().Contains("Yellow") || buttons[2].ToString().Contains("Yellow") || buttons[3].ToString().Contains("Yellow"))
+            if (buttons.Contains(M04_GameButtonType.Yellow))
             {
                 AddType(M04_HexagonType.Orange);
             }

@@ -120,7 +120,7 @@ public class M04_Levels
         int multiplier = M04_GameManager.CurrentLevel - levels.Length;
 
         int cpos = levels.Length - lastTypeIndex + (M04_GameManager.CurrentLevel % lastTypeIndex);
-        M04_Level cLevel = levels[cpos];
+        M04_Level cLevel = new M04_Level() { Hits = levels[cpos].Hits, Speed = levels[cpos].Speed, Rows = levels[cpos].Rows, Type = levels[cpos].Type, DeathLine = levels[cpos].DeathLine };
 
         cLevel.Hits = lastLevel.Hits + (multiplier * (cLevel.Type == LevelType.Bonus ? 15 : 50));
         cLevel.Speed = levels[cpos].Speed + (multiplier * 0.1f);

@@ -72,7 +72,9 @@ public class M02_Levels
 
         int i = M02_Levels.Left.Length - REPEAT + M02_GameManager.CurrentLevel % REPEAT;
 
-        newLevel = isLeft ? M02_Levels.Left[i] : M02_Levels.Right[i];
+        M02_Level source = isLeft ? M02_Levels.Left[i] : M02_Levels.Right[i];
+
+        newLevel = new M02_Level { Hits = source.Hits, Speed = source.Speed, Rows = source.Rows, Type = source.Type, DeathLine = source.DeathLine };
 
         newLevel.Hits = lastLevel.Hits + n * (newLevel.Type == LevelType.Bonus ? 15 : 50);
 

@@ -52,6 +52,7 @@ public class M03_Background : MonoBehaviour
 
     public IEnumerator ChangeColor(Color newColor)
     {
+        currentColor = Background.color;
         while (currentColor != newColor)
         {
             currentColor = Color.Lerp(currentColor, newColor, 2f * Time.deltaTime);
