@@ -67,7 +67,7 @@ public class M01_ButtonBomb : MonoBehaviour
         {
             if (!M01_GameManager.IsBombAchieved)
             {
-                TextBonusHits.text = M01_GameManager.BonusHits.ToString() + " / " + 25;
+                TextBonusHits.text = M01_GameManager.BonusHits.ToString() + " / " + M01_GameManager.RIGHTS_TO_GET_A_BOMB;
             }
             else
             {

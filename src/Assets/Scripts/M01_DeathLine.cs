@@ -49,7 +49,7 @@ public class M01_DeathLine : MonoBehaviour
 
     public void Error ()
     {
-        if (this.line.localPosition.y <= 0)
+        if (this.line.localPosition.y <= LIMIT_TOP)
         {
             this.StartCoroutine (this.MoveLineUP());
         }
@@ -95,9 +95,9 @@ public class M01_DeathLine : MonoBehaviour
     {
         if (M01_GameManager.IsPlaying)
         {
-            if (this.line.localPosition.y > 0)
+            if (this.line.localPosition.y > LIMIT_TOP)
             {
-                this.line.localPosition = new Vector2 (0.0f, 0.0f);
+                this.line.localPosition = new Vector2 (0.0f, LIMIT_TOP);
                 this.StopAllCoroutines();
             }
 

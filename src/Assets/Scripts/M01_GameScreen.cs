@@ -47,7 +47,7 @@ public class M01_GameScreen : MonoBehaviour
         }
         else
         {
-            if (M01_GameManager.BonusHits >= 25)
+            if (M01_GameManager.BonusHits >= M01_GameManager.RIGHTS_TO_GET_A_BOMB)
             {
                 StartCoroutine(PopUpCoroutine(PopUpType.NewBomb));
             }

@@ -67,7 +67,7 @@ public class M02_ButtonBomb : MonoBehaviour
         {
             if (!M02_GameManager.IsBombAchieved)
             {
-                TextBonusHits.text = M02_GameManager.BonusHits.ToString() + " / " + 25;
+                TextBonusHits.text = M02_GameManager.BonusHits.ToString() + " / " + M02_GameManager.RIGHTS_TO_GET_A_BOMB;
             }
             else
             {

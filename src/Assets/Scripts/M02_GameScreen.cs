@@ -45,7 +45,7 @@ public class M02_GameScreen : MonoBehaviour
         {
             StartCoroutine(PopUpCoroutine(PopUpType.Bonus));
         }
-        else if(M02_GameManager.BonusHits >= 25)
+        else if(M02_GameManager.BonusHits >= M02_GameManager.RIGHTS_TO_GET_A_BOMB)
         {
             StartCoroutine(PopUpCoroutine(PopUpType.NewBomb));
         }

@@ -48,7 +48,7 @@ public class M03_DeathLine : MonoBehaviour
 
     public void Error()
     {
-        if (line.localPosition.y <= 0f)
+        if (line.localPosition.y <= LIMIT_TOP)
         {
             StartCoroutine(MoveLineUP());
         }

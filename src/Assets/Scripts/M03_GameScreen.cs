@@ -45,7 +45,7 @@ public class M03_GameScreen : MonoBehaviour
         {
             StartCoroutine(PopUpCoroutine(PopUpType.Bonus));
         }
-        else if(M03_GameManager.BonusHits >= 25)
+        else if(M03_GameManager.BonusHits >= M03_GameManager.RIGHTS_TO_GET_A_BOMB)
         {
             StartCoroutine(PopUpCoroutine(PopUpType.NewBomb));
         }

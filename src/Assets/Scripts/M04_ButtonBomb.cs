@@ -74,7 +74,7 @@ public class M04_ButtonBomb : MonoBehaviour
         {
             if(M04_GameManager.IsBombAchieved == false)
             {
-                TextBonusHits.text = M04_GameManager.BonusHits.ToString() + " / " + 25;
+                TextBonusHits.text = M04_GameManager.BonusHits.ToString() + " / " + M04_GameManager.RIGHTS_TO_GET_A_BOMB;
             }
             else if(M04_GameManager.Bombs < 3)
             {

@@ -38,7 +38,7 @@ public class M04_GameScreen : MonoBehaviour
         TextCombo.text = "X" + M04_GameManager.ComboMultiplier;
         if (M04_Levels.Current.Type != LevelType.Bonus)
         {
-            if (M04_GameManager.BonusHits >= 25)
+            if (M04_GameManager.BonusHits >= M04_GameManager.RIGHTS_TO_GET_A_BOMB)
             {
                 StartCoroutine(PopUpCoroutine(PopUpType.NewBomb));
             }
