@@ -79,9 +79,7 @@ public class M00_Generator : MonoBehaviour
 
                 if (M00_GameManager.CurrentStep == 6)
                 {
-                    int c;
-
-                    for (c = 0; c < 8; c++)
+                    for (int c = 0; c < 8; c++)
                     {
                         var value = (M01_HexagonType) Random.Range (1, 11);
 

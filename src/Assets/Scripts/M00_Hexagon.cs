@@ -87,8 +87,6 @@ public class M00_Hexagon : MonoBehaviour
 
     private void Update ()
     {
-        var position = this.transform.localPosition;
-
         if (isDestroyed && Time.time - startDestroyTime > 0.25f)
         {
             Destroy (this.gameObject);

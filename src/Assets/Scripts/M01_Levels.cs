@@ -102,13 +102,13 @@ public class M01_Levels
     {
         const int Block = 20;
 
-        var last = levels.Last(); ;
+        var last = levels.Last();
         int difference = M01_GameManager.CurrentLevel - levels.Length;
         int index = levels.Length - Block + (M01_GameManager.CurrentLevel % Block);
         M01_Level tempLevel = new M01_Level() { Hits = levels[index].Hits, Speed = levels[index].Speed, Rows = levels[index].Rows, Type = levels[index].Type, DeathLine = levels[index].DeathLine };
 
         tempLevel.Hits = last.Hits + difference * ((tempLevel.Type == LevelType.Bonus) ? 15 : 50);
-        tempLevel.Speed = levels[index].Speed + difference * 0.10f; ;
+        tempLevel.Speed = levels[index].Speed + difference * 0.10f;
         tempLevel.DeathLine = -7f;
 
         return tempLevel;       

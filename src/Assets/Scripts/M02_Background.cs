@@ -15,7 +15,7 @@ public class M02_Background : MonoBehaviour
         M01_GameManager.OnNewGame += M01_GameManager_OnNewGame;
         M01_GameManager.OnLevelUP += M01_GameManager_OnLevelUP;
 
-        Fader.OnBlack += new GameEventHandler(Fader_OnBlack);
+        Fader.OnBlack += Fader_OnBlack;
 
         initialColor = Background.color;
     }

@@ -68,8 +68,8 @@ public class M02_GameManager : MonoBehaviour
 
     private void Awake()
     {
-        M02_DeathLine.OnHexagonCross += new GameHexagonEventHandler(M02_DeathLine_OnHexagonCross);
-        M02_GameButton.OnButtonClick += new GameButtonPressedEventHandler(GameButton_OnPressed);
+        M02_DeathLine.OnHexagonCross += M02_DeathLine_OnHexagonCross;
+        M02_GameButton.OnButtonClick += GameButton_OnPressed;
 
         new M02_Levels();
     }
@@ -398,7 +398,7 @@ public class M02_GameManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        M02_DeathLine.OnHexagonCross -= new GameHexagonEventHandler(M02_DeathLine_OnHexagonCross);
-        M02_GameButton.OnButtonClick -= new GameButtonPressedEventHandler(GameButton_OnPressed);
+        M02_DeathLine.OnHexagonCross -= M02_DeathLine_OnHexagonCross;
+        M02_GameButton.OnButtonClick -= GameButton_OnPressed;
     }
 }

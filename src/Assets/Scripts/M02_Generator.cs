@@ -24,10 +24,10 @@ public class M02_Generator : MonoBehaviour
 
     private void Awake()
     {
-        M02_GameManager.OnNewGame += new GameEventHandler(M02_GameManager_OnNewGame);
-        M02_GameManager.OnLevelUP += new GameEventHandler(M02_GameManager_OnLevelUP);
-        M02_GameManager.OnEndGame += new GameEventHandler(M02_GameManager_OnEndGame);
-        M02_GameManager.OnBombUsed += new GameEventHandler(M02_GameManager_OnBombUsed);
+        M02_GameManager.OnNewGame += M02_GameManager_OnNewGame;
+        M02_GameManager.OnLevelUP += M02_GameManager_OnLevelUP;
+        M02_GameManager.OnEndGame += M02_GameManager_OnEndGame;
+        M02_GameManager.OnBombUsed += M02_GameManager_OnBombUsed;
 
         Hexagons = new List<GameObject>();
         if (IsLeftGenerator && Left == null)
@@ -230,9 +230,9 @@ public class M02_Generator : MonoBehaviour
 
     private void OnDestroy()
     {
-        M02_GameManager.OnNewGame -= new GameEventHandler(M02_GameManager_OnNewGame);
-        M02_GameManager.OnLevelUP -= new GameEventHandler(M02_GameManager_OnLevelUP);
-        M02_GameManager.OnEndGame -= new GameEventHandler(M02_GameManager_OnEndGame);
-        M02_GameManager.OnBombUsed -= new GameEventHandler(M02_GameManager_OnBombUsed);
+        M02_GameManager.OnNewGame -= M02_GameManager_OnNewGame;
+        M02_GameManager.OnLevelUP -= M02_GameManager_OnLevelUP;
+        M02_GameManager.OnEndGame -= M02_GameManager_OnEndGame;
+        M02_GameManager.OnBombUsed -= M02_GameManager_OnBombUsed;
     }
 }

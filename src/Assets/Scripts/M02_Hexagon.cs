@@ -26,7 +26,7 @@ public class M02_Hexagon : MonoBehaviour
 
     private void Awake()
     {
-        M02_GameManager.OnLevelUP += new GameEventHandler(OnLevelUp);
+        M02_GameManager.OnLevelUP += OnLevelUp;
     }
 
     private void OnLevelUp()
@@ -88,8 +88,6 @@ public class M02_Hexagon : MonoBehaviour
 
     private void Update()
     {
-        Vector3 start = transform.localPosition;
-
         if (isDestroyed && Time.time - startDestroyTime > 0.25f)
             Destroy(gameObject);
     }
@@ -124,6 +122,6 @@ public class M02_Hexagon : MonoBehaviour
 
     private void OnDestroy()
     {
-        M02_GameManager.OnLevelUP -= new GameEventHandler(OnLevelUp);
+        M02_GameManager.OnLevelUP -= OnLevelUp;
     }
 }

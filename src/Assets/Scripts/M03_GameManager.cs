@@ -55,8 +55,8 @@ public class M03_GameManager : MonoBehaviour
     void Awake()
     {
         // Subscribe events
-        M03_DeathLine.OnHexagonCross += new GameEventHandler(M03_DeathLine_OnHexagonCross);
-        M03_GameButton.OnButtonClick += new GameButtonPressedEventHandler(GameButton_OnPressed);
+        M03_DeathLine.OnHexagonCross += M03_DeathLine_OnHexagonCross;
+        M03_GameButton.OnButtonClick += GameButton_OnPressed;
         // Init levels
         new M03_Levels();
     }
@@ -361,8 +361,8 @@ public class M03_GameManager : MonoBehaviour
     void OnDestroy()
     {
         // Remove subscribe from events
-        M03_DeathLine.OnHexagonCross -= new GameEventHandler(M03_DeathLine_OnHexagonCross);
-        M03_GameButton.OnButtonClick -= new GameButtonPressedEventHandler(GameButton_OnPressed);
+        M03_DeathLine.OnHexagonCross -= M03_DeathLine_OnHexagonCross;
+        M03_GameButton.OnButtonClick -= GameButton_OnPressed;
     }
     #endregion
 }

@@ -17,10 +17,10 @@ public class M03_Generator : MonoBehaviour
     void Awake()
     {
         // Subscribe events
-        M03_GameManager.OnNewGame += new GameEventHandler(M03_GameManager_OnNewGame);
-        M03_GameManager.OnLevelUP += new GameEventHandler(M03_GameManager_OnLevelUP);
-        M03_GameManager.OnEndGame += new GameEventHandler(M03_GameManager_OnEndGame);
-        M03_GameManager.OnBombUsed += new GameEventHandler(M03_GameManager_OnBombUsed);
+        M03_GameManager.OnNewGame += M03_GameManager_OnNewGame;
+        M03_GameManager.OnLevelUP += M03_GameManager_OnLevelUP;
+        M03_GameManager.OnEndGame += M03_GameManager_OnEndGame;
+        M03_GameManager.OnBombUsed += M03_GameManager_OnBombUsed;
 
         Hexagons = new List<GameObject>();
     }
@@ -227,10 +227,10 @@ public class M03_Generator : MonoBehaviour
     void OnDestroy()
     {
         // Unsubscribe events
-        M03_GameManager.OnNewGame -= new GameEventHandler(M03_GameManager_OnNewGame);
-        M03_GameManager.OnLevelUP -= new GameEventHandler(M03_GameManager_OnLevelUP);
-        M03_GameManager.OnEndGame -= new GameEventHandler(M03_GameManager_OnEndGame);
-        M03_GameManager.OnBombUsed -= new GameEventHandler(M03_GameManager_OnBombUsed);
+        M03_GameManager.OnNewGame -= M03_GameManager_OnNewGame;
+        M03_GameManager.OnLevelUP -= M03_GameManager_OnLevelUP;
+        M03_GameManager.OnEndGame -= M03_GameManager_OnEndGame;
+        M03_GameManager.OnBombUsed -= M03_GameManager_OnBombUsed;
     }
     #endregion
 }

@@ -22,7 +22,7 @@ public class M04_DeathLine : MonoBehaviour
         StopAllCoroutines();
         if (M04_Levels.Current != null)
         {
-            LIMIT_BOTTOM = (float)M04_Levels.Current.DeathLine;
+            LIMIT_BOTTOM = M04_Levels.Current.DeathLine;
             line.localPosition = new Vector2(0, LIMIT_BOTTOM);
         }
     }
@@ -30,7 +30,7 @@ public class M04_DeathLine : MonoBehaviour
     {
         if (M04_Levels.Current != null)
         {
-            LIMIT_BOTTOM = (float)M04_Levels.Current.DeathLine;
+            LIMIT_BOTTOM = M04_Levels.Current.DeathLine;
             line.localPosition = new Vector2(0, LIMIT_BOTTOM);
         }
     }

@@ -97,8 +97,7 @@ public class M04_GameManager : MonoBehaviour
             M04_Hexagon currentHexagon = M04_Generator.Hexagons[0].GetComponent<M04_Hexagon>();
 
             bool isComplex = (currentHexagon.Type > M04_HexagonType.Yellow && currentHexagon.Type < M04_HexagonType.Bonus_Blue);
-            float delay = isComplex ? 0.25f : 0.01f;
-            yield return new WaitForSeconds(delay);
+            yield return new WaitForSeconds(isComplex ? 0.25f : 0.01f);
         }
 
         switch (type)
