@@ -96,9 +96,9 @@ public class M00_Generator : MonoBehaviour
     public void Generate (M01_HexagonType type)
     {
         var hexagon = this.SelectPrefab (type);
-        var position = Random.Range (0, 3);
+        var row = Random.Range (0, 3);
 
-        hexagon.transform.parent = this.transform.GetChild (position);
+        hexagon.transform.parent = this.transform.GetChild (row);
         hexagon.transform.localPosition = Vector3.zero;
 
         var script = hexagon.AddComponent <M00_Hexagon>();

@@ -129,14 +129,14 @@ public class M01_Generator : MonoBehaviour
                 bool IsMix01 = true;
                 bool IsMix02 = true;
 
-                bool AddPro = Random.Range(1, M01_Levels.levels.Length) <= M01_GameManager.CurrentLevel;
+                bool AllowRandomTypes = Random.Range(1, M01_Levels.levels.Length) <= M01_GameManager.CurrentLevel;
 
                 while (IsBlue || IsRed || IsGrey || IsX || IsO || IsPurple || IsMix01 || IsMix02) 
                 {
                     if (currentLevelType == LevelType.Complex01)
-                        currentType = (M01_HexagonType)Random.Range(1, AddPro ? 9 : 5);
+                        currentType = (M01_HexagonType)Random.Range(1, AllowRandomTypes ? 9 : 5);
                     if (currentLevelType == LevelType.Complex02)
-                        currentType = (M01_HexagonType)Random.Range(1, AddPro ? 13 : 5);
+                        currentType = (M01_HexagonType)Random.Range(1, AllowRandomTypes ? 13 : 5);
 
                     IsBlue = currentType.ToString().Contains("Blue") && lastType.ToString().Contains("Blue");
                     IsRed = currentType.ToString().Contains("Red") && lastType.ToString().Contains("Red");

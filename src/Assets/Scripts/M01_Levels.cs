@@ -105,13 +105,13 @@ public class M01_Levels
         var last = levels.Last();
         int difference = M01_GameManager.CurrentLevel - levels.Length;
         int index = levels.Length - Block + (M01_GameManager.CurrentLevel % Block);
-        M01_Level tempLevel = new M01_Level() { Hits = levels[index].Hits, Speed = levels[index].Speed, Rows = levels[index].Rows, Type = levels[index].Type, DeathLine = levels[index].DeathLine };
+        M01_Level newLevel = new M01_Level() { Hits = levels[index].Hits, Speed = levels[index].Speed, Rows = levels[index].Rows, Type = levels[index].Type, DeathLine = levels[index].DeathLine };
 
-        tempLevel.Hits = last.Hits + difference * ((tempLevel.Type == LevelType.Bonus) ? 15 : 50);
-        tempLevel.Speed = levels[index].Speed + difference * 0.10f;
-        tempLevel.DeathLine = -7f;
+        newLevel.Hits = last.Hits + difference * ((newLevel.Type == LevelType.Bonus) ? 15 : 50);
+        newLevel.Speed = levels[index].Speed + difference * 0.10f;
+        newLevel.DeathLine = -7f;
 
-        return tempLevel;       
+        return newLevel;       
     }
 }
 

@@ -266,118 +266,118 @@ public class M02_GameManager : MonoBehaviour
     {
         if (M02_Generator.Left.Hexagons.Count <= 0 && M02_Generator.Right.Hexagons.Count <= 0) return;
 
-        M02_Hexagon lleft = null;
-        M02_Hexagon lright = null;
+        M02_Hexagon leftHexagon = null;
+        M02_Hexagon rightHexagon = null;
 
-        if (M02_Generator.Left.Hexagons.Count > 0) lleft = M02_Generator.Left.Hexagons[0].GetComponent<M02_Hexagon>();
-        if (M02_Generator.Right.Hexagons.Count > 0) lright = M02_Generator.Right.Hexagons[0].GetComponent<M02_Hexagon>();
+        if (M02_Generator.Left.Hexagons.Count > 0) leftHexagon = M02_Generator.Left.Hexagons[0].GetComponent<M02_Hexagon>();
+        if (M02_Generator.Right.Hexagons.Count > 0) rightHexagon = M02_Generator.Right.Hexagons[0].GetComponent<M02_Hexagon>();
 
-        if (lleft != null)
+        if (leftHexagon != null)
         {
-            switch (lleft.Type)
+            switch (leftHexagon.Type)
             {
                 case M02_HexagonType.Red:
                     if (!IsPressed_Blue && !IsPressed_X && IsPressed_Red && !IsPressed_O)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Red_X:
                     if (IsPressed_Red && IsPressed_X && !IsPressed_Blue && !IsPressed_O)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Red_O:
                     if (!IsPressed_Blue && IsPressed_O && !IsPressed_X && IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Grey_X:
                     if (IsPressed_X && !IsPressed_Blue && !IsPressed_O && !IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Blue:
                     if (IsPressed_Blue && !IsPressed_X && !IsPressed_Red && !IsPressed_O)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Blue_O:
                     if (IsPressed_Blue && IsPressed_O && !IsPressed_X && !IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Blue_X:
                     if (IsPressed_Blue && !IsPressed_O && IsPressed_X && !IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Grey_O:
                     if (IsPressed_O && !IsPressed_Blue && !IsPressed_X && !IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Grey_XO:
                     if (IsPressed_O && !IsPressed_Blue && IsPressed_X && !IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Purple:
                     if (!IsPressed_O && IsPressed_Blue && !IsPressed_X && IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Bonus_Blue:
                     if (IsPressed_Blue && !IsPressed_Red)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Bonus_Red:
                     if (IsPressed_Red && !IsPressed_Blue)
-                        lleft.DestroyHexagon(true);
+                        leftHexagon.DestroyHexagon(true);
                     break;
             }
         }
 
-        if (lright != null)
+        if (rightHexagon != null)
         {
-            switch (lright.Type)
+            switch (rightHexagon.Type)
             {
                 case M02_HexagonType.Red:
                     if (!IsPressed_Blue && !IsPressed_X && IsPressed_Red && !IsPressed_O)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Red_X:
                     if (IsPressed_Red && IsPressed_X && !IsPressed_Blue && !IsPressed_O)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Red_O:
                     if (!IsPressed_Blue && IsPressed_O && !IsPressed_X && IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Grey_X:
                     if (IsPressed_X && !IsPressed_Blue && !IsPressed_O && !IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Blue:
                     if (IsPressed_Blue && !IsPressed_X && !IsPressed_Red && !IsPressed_O)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Blue_O:
                     if (IsPressed_Blue && IsPressed_O && !IsPressed_X && !IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Blue_X:
                     if (IsPressed_Blue && !IsPressed_O && IsPressed_X && !IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Grey_O:
                     if (IsPressed_O && !IsPressed_Blue && !IsPressed_X && !IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Grey_XO:
                     if (IsPressed_O && !IsPressed_Blue && IsPressed_X && !IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Purple:
                     if (!IsPressed_O && IsPressed_Blue && !IsPressed_X && IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Bonus_Blue:
                     if (IsPressed_Blue && !IsPressed_Red)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
                 case M02_HexagonType.Bonus_Red:
                     if (IsPressed_Red && !IsPressed_Blue)
-                        lright.DestroyHexagon(true);
+                        rightHexagon.DestroyHexagon(true);
                     break;
             }
         }

@@ -115,18 +115,18 @@ public class M04_Levels
 
     static M04_Level AutoLevel()
     {
-        int lastTypeIndex = 20;
+        int repeatSize = 20;
         M04_Level lastLevel = levels[levels.Length - 1];
         int multiplier = M04_GameManager.CurrentLevel - levels.Length;
 
-        int cpos = levels.Length - lastTypeIndex + (M04_GameManager.CurrentLevel % lastTypeIndex);
-        M04_Level cLevel = new M04_Level() { Hits = levels[cpos].Hits, Speed = levels[cpos].Speed, Rows = levels[cpos].Rows, Type = levels[cpos].Type, DeathLine = levels[cpos].DeathLine };
+        int levelIndex = levels.Length - repeatSize + (M04_GameManager.CurrentLevel % repeatSize);
+        M04_Level newLevel = new M04_Level() { Hits = levels[levelIndex].Hits, Speed = levels[levelIndex].Speed, Rows = levels[levelIndex].Rows, Type = levels[levelIndex].Type, DeathLine = levels[levelIndex].DeathLine };
 
-        cLevel.Hits = lastLevel.Hits + (multiplier * (cLevel.Type == LevelType.Bonus ? 15 : 50));
-        cLevel.Speed = levels[cpos].Speed + (multiplier * 0.1f);
-        cLevel.DeathLine = -7f;
+        newLevel.Hits = lastLevel.Hits + (multiplier * (newLevel.Type == LevelType.Bonus ? 15 : 50));
+        newLevel.Speed = levels[levelIndex].Speed + (multiplier * 0.1f);
+        newLevel.DeathLine = -7f;
 
-        return cLevel;
+        return newLevel;
     }
 }
 
