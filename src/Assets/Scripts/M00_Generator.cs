@@ -182,15 +182,15 @@ public class M00_Generator : MonoBehaviour
     {
         if (Hexagons.Count > 0)
         {
-            var initialLocalY = Hexagons[0].transform.localPosition;
-            var subtractY = initialLocalY.y > -5.0f ? 10.0f : Speed;
+            var position = Hexagons[0].transform.localPosition;
+            var speed = position.y > -5.0f ? 10.0f : Speed;
 
-            Hexagons[0].transform.localPosition -= new Vector3 (0.0f, subtractY * Time.smoothDeltaTime, 0.0f);
+            Hexagons[0].transform.localPosition -= new Vector3 (0.0f, speed * Time.smoothDeltaTime, 0.0f);
 
             for (var c = 1; c < Hexagons.Count; c++)
             {
                 Hexagons[c].transform.localPosition = new Vector3 (0.0f,
-                                                                   initialLocalY.y + c * HEXAGON_OFFSET,
+                                                                   position.y + c * HEXAGON_OFFSET,
                                                                    0.0f);
             }
         }

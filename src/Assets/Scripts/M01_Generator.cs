@@ -59,14 +59,14 @@ public class M01_Generator : MonoBehaviour
 
     private void CheckGeneration()
     {
-        float frec = 1f / (Speed * 2f);
+        float delay = 1f / (Speed * 2f);
 
         if (Speed == 0)
         {
             Speed = M01_Levels.Current.Speed;
         }
 
-        if (Time.time - startGenerationTime > frec)
+        if (Time.time - startGenerationTime > delay)
         {
             // Genera el primer hexagono.
             if (Hexagons.Count == 0 || Hexagons[Hexagons.Count - 1].transform.localPosition.y < 1f)
@@ -208,7 +208,7 @@ public class M01_Generator : MonoBehaviour
         
     private IEnumerator ClearScreenSortedCoroutine(bool isDestroyedByUser)
     {
-        float _speed = Speed;
+        float speed = Speed;
         Speed = 0;
 
         while (Hexagons.Count > 0)
@@ -220,7 +220,7 @@ public class M01_Generator : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
         }
 
-        Speed = _speed;
+        Speed = speed;
     }
     
     private void ClearScreen()
