@@ -18,7 +18,9 @@ public class ModesTests
         {
             string lowest = game.Lowest();
             seen.Append(M00_GameManager.CurrentStep + ":" + lowest + " ");
-            game.Do(game.KeysFor(lowest), "wait 0.3");
+
+            // A key pressed as the first step ends is not held down into the next.
+            game.Do(game.KeysFor(lowest), i == 0 ? "c" : "wait 0", "wait 0.3");
         }
 
         Assert.StartsWith("1:Grey_X 2:Red 3:Blue 4:Grey_O 5:Red_O 5:Blue_X 5:Grey_XO 5:Purple", seen.ToString());
@@ -77,6 +79,9 @@ public class ModesTests
 
         // The level popup; a combo popup that ends meanwhile hides it, as in the game, but its text stays.
         Assert.Equal("LEVEL 2", Game.PopUp().text);
+
+        // The combo grows and shrinks in its own plane only.
+        Assert.Equal(1f, Player.Shown<MonoBehaviour>().Single(part => part.GetType().Name == "M0" + mode + "_ComboAnimation").transform.localScale.z);
 
         // The background fades from its own colour to the level's, not from a clear black.
         foreach (SpriteRenderer background in Player.Shown<M02_Background>().Select(b => b.Background).Concat(Player.Shown<M03_Background>().Select(b => b.Background)))

@@ -48,7 +48,10 @@ public class RulesTests
         for (int level = 1; level <= 2; level++)
         {
             M01_GameManager.CurrentHits = M01_GameManager.NextHits;
-            game.Do("wait 2");
+
+            // The bonus counter stays hidden while the level changes.
+            Assert.DoesNotContain("TextBonusHits", game.Do("wait 0.5"));
+            game.Do("wait 1.5");
         }
 
         Assert.Equal(LevelType.Bonus, M01_Levels.Current.Type);
@@ -72,6 +75,36 @@ public class RulesTests
         Assert.Equal(3, M01_GameManager.Bombs);
         Assert.True(M01_GameManager.CurrentScore >= score + 30000);
         Assert.Contains("TextBonusHits: + 30,000 POINTS", game.Screen);
+
+        // The background ends on the bonus colour, though the last level's fade had not ended when this one began.
+        M02_Background background = Player.Shown<M02_Background>().Single();
+        game.Do("wait 5");
+        Assert.Equal(background.Colors[0], background.Background.color);
+    }
+
+    [Fact]
+    public void ABombClearsWhatIsOnTheScreenThenPlayGoesOnAtTheSpeedOfTheLevelReached()
+    {
+        using Game game = new Game("M02_BestScore=1000\n");
+        game.Do("click Play", "click Play1");
+
+        // With the death line's trigger off no crossing ends the game meanwhile.
+        Player.Shown<BoxCollider2D>().Single(box => box.isTrigger).enabled = false;
+
+        // A level reached while the bomb clears sets the speed that play goes on at.
+        M01_GameManager.CurrentLevel = 70;
+        game.Do("wait 2", "click Bomb", "wait 0.1");
+        M01_GameManager.CurrentHits = M01_GameManager.NextHits;
+        game.Do("wait 3");
+        Assert.Equal(71, M01_GameManager.CurrentLevel);
+        Assert.Equal(M01_Levels.Current.Speed, M01_Generator.Speed);
+
+        // At that speed the next bomb clears what is on the screen, and no hexagon comes while it clears.
+        M01_GameManager.Bombs = 1;
+        game.Do("wait 2");
+        int onScreen = M01_Generator.Hexagons.Count;
+        string cleared = game.Do("click Bomb", "wait 3");
+        Assert.Equal(onScreen, cleared.Split('\n').Count(line => line.Trim() == "sound FX_GAME_Crystal01"));
     }
 
     [Fact]
@@ -111,7 +144,7 @@ public class RulesTests
 
         // Two-colour hexagons come whenever both colours are on the buttons, whichever buttons hold them.
         M04_GameButton[] gameButtons = Player.Shown<M04_GameButton>().ToArray();
-        M04_GameButtonType[] types = { M04_GameButtonType.Cross, M04_GameButtonType.Blue, M04_GameButtonType.Yellow, M04_GameButtonType.Red };
+        M04_GameButtonType[] types = { M04_GameButtonType.Circle, M04_GameButtonType.Blue, M04_GameButtonType.Yellow, M04_GameButtonType.Red };
 
         for (int i = 0; i < 4; i++)
         {
@@ -126,7 +159,11 @@ public class RulesTests
             generator.Generate();
         }
 
-        Assert.Subset(new HashSet<string>(Player.Hexagons().Select(h => h.Key)), new HashSet<string> { "Purple", "Green", "Orange" });
+        string[] drawn = Player.Hexagons().Select(h => h.Key).ToArray();
+        Assert.Subset(new HashSet<string>(drawn), new HashSet<string> { "Purple", "Green", "Orange" });
+
+        // Orange has no circle, so a hexagon with one may follow it.
+        Assert.Contains(drawn.Zip(drawn.Skip(1), (last, next) => last + " " + next), pair => pair.StartsWith("Orange ") && pair.EndsWith("O"));
     }
 
     [Fact]

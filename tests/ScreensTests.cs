@@ -105,7 +105,23 @@ public class ScreensTests
     public void EndRetriesTheSameModeOrGoesBackToModes()
     {
         using Game game = new Game("M01_BestScore=1000\n");
-        game.Do("click Play", "click Play3", "wait 6");
+        game.Do("click Play", "click Play3");
+
+        // A popup still running as the game ends leaves the pause off.
+        game.Lowest();
+
+        for (int i = 0; i < 100 && Game.LowestHexagon().transform.position.y > -4f; i++)
+        {
+            game.Do("wait 0.02");
+        }
+
+        M03_GameManager.ComboMultiplier = 9;
+        game.Hit();
+        game.Miss();
+        game.Miss();
+        Assert.DoesNotContain("[Pause]", game.Do("wait 1.5"));
+
+        game.Do("wait 6");
         Assert.StartsWith("== End", game.Screen);
 
         Assert.StartsWith("== Game (mode 3)", game.Do("click Retry"));

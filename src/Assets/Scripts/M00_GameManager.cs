@@ -156,6 +156,10 @@ public class M00_GameManager : MonoBehaviour
         {
             CurrentScore = 0;
             StopAllCoroutines();
+            IsPressed_X = false;
+            IsPressed_Red = false;
+            IsPressed_Blue = false;
+            IsPressed_O = false;
 
             if (OnNextStep != null)
             {

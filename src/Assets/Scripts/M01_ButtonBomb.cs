@@ -62,8 +62,7 @@ public class M01_ButtonBomb : MonoBehaviour
         {
             TextBonusHits.text = string.Empty;
         }
-
-        if (isBonusLevel)
+        else if (isBonusLevel)
         {
             if (!M01_GameManager.IsBombAchieved)
             {

@@ -15,6 +15,7 @@ public class M01_GameScreen : MonoBehaviour
     public GameObject PopUpText;
 
     bool isNewRecordShowed;
+    bool isEndGame;
 
     public static event GameEventHandler OnPopUpAnimationEnd;
 
@@ -31,6 +32,7 @@ public class M01_GameScreen : MonoBehaviour
         ButtonPause.interactable = true;
 
         isNewRecordShowed = false;
+        isEndGame = false;
         StopAllCoroutines();
     }
 
@@ -61,6 +63,7 @@ public class M01_GameScreen : MonoBehaviour
     private void M01_GameManager_OnEndGame()
     {
         ButtonPause.interactable = false;
+        isEndGame = true;
     }
 
     private void M01_GameManager_OnCombo()
@@ -157,7 +160,7 @@ public class M01_GameScreen : MonoBehaviour
 
         PopUpText.SetActive(false);
 
-        ButtonPause.interactable = true;
+        ButtonPause.interactable = !isEndGame;
 
         if (type == PopUpType.LevelUP || type == PopUpType.Bonus)
         {

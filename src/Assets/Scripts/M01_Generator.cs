@@ -63,7 +63,7 @@ public class M01_Generator : MonoBehaviour
 
         if (Speed == 0)
         {
-            Speed = M01_Levels.Current.Speed;
+            return;
         }
 
         if (Time.time - startGenerationTime > delay)
@@ -208,7 +208,6 @@ public class M01_Generator : MonoBehaviour
         
     private IEnumerator ClearScreenSortedCoroutine(bool isDestroyedByUser)
     {
-        float speed = Speed;
         Speed = 0;
 
         while (Hexagons.Count > 0)
@@ -220,7 +219,7 @@ public class M01_Generator : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
         }
 
-        Speed = speed;
+        Speed = M01_Levels.Current.Speed;
     }
     
     private void ClearScreen()

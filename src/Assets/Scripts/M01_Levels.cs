@@ -107,7 +107,7 @@ public class M01_Levels
         int index = levels.Length - Block + (M01_GameManager.CurrentLevel % Block);
         M01_Level newLevel = new M01_Level() { Hits = levels[index].Hits, Speed = levels[index].Speed, Rows = levels[index].Rows, Type = levels[index].Type, DeathLine = levels[index].DeathLine };
 
-        newLevel.Hits = last.Hits + difference * ((newLevel.Type == LevelType.Bonus) ? 15 : 50);
+        newLevel.Hits = last.Hits + (difference + 1) * ((newLevel.Type == LevelType.Bonus) ? 15 : 50);
         newLevel.Speed = levels[index].Speed + difference * 0.10f;
         newLevel.DeathLine = -7f;
 

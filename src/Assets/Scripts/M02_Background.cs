@@ -36,6 +36,7 @@ public class M02_Background : MonoBehaviour
             nextColor = Colors[Random.Range(1, Colors.Length)];
         }
 
+        StopAllCoroutines();
         StartCoroutine(ChangeColor(nextColor));      
     }
 

@@ -62,8 +62,7 @@ public class M02_ButtonBomb : MonoBehaviour
         {
             TextBonusHits.text = string.Empty;
         }
-
-        if (isBonusLevel)
+        else if (isBonusLevel)
         {
             if (!M02_GameManager.IsBombAchieved)
             {

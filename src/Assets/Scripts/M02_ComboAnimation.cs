@@ -20,7 +20,7 @@ public class M02_ComboAnimation : MonoBehaviour
 
         while (comboTransform.localScale.x < 1.6f)
         {
-            comboTransform.localScale = new Vector2(comboTransform.localScale.x + .2f, comboTransform.localScale.y + .2f);
+            comboTransform.localScale = new Vector3(comboTransform.localScale.x + .2f, comboTransform.localScale.y + .2f, comboTransform.localScale.z);
             yield return new WaitForEndOfFrame();
         }
 
@@ -31,7 +31,7 @@ public class M02_ComboAnimation : MonoBehaviour
 
         while (comboTransform.localScale.x > 1f)
         {
-            comboTransform.localScale = new Vector2(comboTransform.localScale.x - .2f, comboTransform.localScale.y - .2f);
+            comboTransform.localScale = new Vector3(comboTransform.localScale.x - .2f, comboTransform.localScale.y - .2f, comboTransform.localScale.z);
             yield return new WaitForEndOfFrame();
         }
 

@@ -209,7 +209,6 @@ public class M02_Generator : MonoBehaviour
 
     private IEnumerator ClearScreenSortedCoroutine(bool isDestroyedByUser)
     {
-        float speed = Speed;
         Speed = 0;
         while (Hexagons.Count > 0)
         {
@@ -217,7 +216,7 @@ public class M02_Generator : MonoBehaviour
             hexagon.GetComponent<M02_Hexagon>().DestroyHexagon(isDestroyedByUser);
             yield return new WaitForSeconds(0.1f);
         }
-        Speed = speed;
+        Speed = IsLeftGenerator ? M02_Levels.CurrentLeft.Speed : M02_Levels.CurrentRight.Speed;
     }
 
     private void ClearScreen()

@@ -76,7 +76,7 @@ public class M02_Levels
 
         newLevel = new M02_Level { Hits = source.Hits, Speed = source.Speed, Rows = source.Rows, Type = source.Type, DeathLine = source.DeathLine };
 
-        newLevel.Hits = lastLevel.Hits + n * (newLevel.Type == LevelType.Bonus ? 15 : 50);
+        newLevel.Hits = lastLevel.Hits + (n + 1) * (newLevel.Type == LevelType.Bonus ? 15 : 50);
 
         //El simple hecho de superar todos los retos no te hará más fácil el juego.
         newLevel.Speed = isLeft ? M02_Levels.Left[i].Speed + n * 0.1f : M02_Levels.Right[i].Speed + n * 0.1f;

@@ -36,6 +36,7 @@ public class M03_Background : MonoBehaviour
             nextColor = Colors[UnityEngine.Random.Range(1, Colors.Length)];
         }
 
+        StopAllCoroutines();
         StartCoroutine(ChangeColor(nextColor));
     }
 

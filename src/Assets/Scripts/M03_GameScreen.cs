@@ -15,6 +15,7 @@ public class M03_GameScreen : MonoBehaviour
     public GameObject PopUpText;
 
     private bool isNewRecordShowed;
+    private bool isEndGame;
 
     #endregion
 
@@ -31,6 +32,7 @@ public class M03_GameScreen : MonoBehaviour
     {
         ButtonPause.interactable = true;
         isNewRecordShowed = false;
+        isEndGame = false;
         StopAllCoroutines();
     }
 
@@ -58,6 +60,7 @@ public class M03_GameScreen : MonoBehaviour
     private void M03_GameManager_OnEndGame()
     {
         ButtonPause.interactable = false;
+        isEndGame = true;
     }
 
     private void M03_GameManager_OnCombo()
@@ -161,7 +164,7 @@ public class M03_GameScreen : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         PopUpText.SetActive(false);
-        ButtonPause.interactable = true;
+        ButtonPause.interactable = !isEndGame;
 
 
     }

@@ -67,7 +67,7 @@ public class M03_Generator : MonoBehaviour
         float delay = (1f / (Speed * 2f));
         if (Speed == 0f)
         {
-            Speed = M03_Levels.Current.Speed;
+            return;
         }
         if (Time.time - startGenerationTime > delay)
         {
@@ -201,7 +201,6 @@ public class M03_Generator : MonoBehaviour
 
     IEnumerator ClearScreenSortedCoroutine(bool isDestroyedByUser)
     {
-        float speed = Speed;
         Speed = 0;
         while (Hexagons.Count > 0)
         {
@@ -209,7 +208,7 @@ public class M03_Generator : MonoBehaviour
             hexagon.GetComponent<M03_Hexagon>().DestroyHexagon(isDestroyedByUser);
             yield return new WaitForSeconds(0.1f);
         }
-        Speed = speed;
+        Speed = M03_Levels.Current.Speed;
     }
 
     void ClearScreen()

@@ -40,7 +40,7 @@ public class M03_Levels
         int difLevel = M03_GameManager.CurrentLevel - levels.Length;
         int levelIndex = levels.Length - LIST_REPEAT_SIZE + (M03_GameManager.CurrentLevel % LIST_REPEAT_SIZE);
         M03_Level newLevel = new M03_Level() { Hits = levels[levelIndex].Hits, Speed = levels[levelIndex].Speed, Rows = levels[levelIndex].Rows, Type = levels[levelIndex].Type, DeathLine = levels[levelIndex].DeathLine };
-        newLevel.Hits = last.Hits + (difLevel * (newLevel.Type == LevelType.Simple ? 50 : 20));
+        newLevel.Hits = last.Hits + ((difLevel + 1) * (newLevel.Type == LevelType.Simple ? 50 : 20));
         newLevel.Speed = levels[levelIndex].Speed + (difLevel * 0.1f);
         newLevel.DeathLine = -7;
         return newLevel;

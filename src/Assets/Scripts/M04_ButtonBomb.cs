@@ -69,8 +69,7 @@ public class M04_ButtonBomb : MonoBehaviour
         {
             TextBonusHits.text = string.Empty;
         }
-
-        if(isBonusLevel)
+        else if(isBonusLevel)
         {
             if(M04_GameManager.IsBombAchieved == false)
             {

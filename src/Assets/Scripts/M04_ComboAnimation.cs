@@ -20,9 +20,10 @@ public class M04_ComboAnimation : MonoBehaviour
 
         while(comboTransform.localScale.x < 1.6f)
         {
-            comboTransform.localScale = new Vector2(
+            comboTransform.localScale = new Vector3(
                 comboTransform.localScale.x + 0.2f,
-                comboTransform.localScale.y + 0.2f);
+                comboTransform.localScale.y + 0.2f,
+                comboTransform.localScale.z);
 
             yield return new WaitForEndOfFrame();
         }
@@ -35,9 +36,10 @@ public class M04_ComboAnimation : MonoBehaviour
 
         while (comboTransform.localScale.x > 1f)
         {
-            comboTransform.localScale = new Vector2(
+            comboTransform.localScale = new Vector3(
                 comboTransform.localScale.x - 0.2f,
-                comboTransform.localScale.y - 0.2f);
+                comboTransform.localScale.y - 0.2f,
+                comboTransform.localScale.z);
 
             yield return new WaitForEndOfFrame();
         }

@@ -14,6 +14,7 @@ public class M04_GameScreen : MonoBehaviour
     public Button ButtonPause;
     public GameObject PopUpText;
     bool isNewRecordShowed;
+    bool isEndGame;
 
     // INITIALIZE
     private void Awake()
@@ -28,6 +29,7 @@ public class M04_GameScreen : MonoBehaviour
     {
         ButtonPause.interactable = true;
         isNewRecordShowed = false;
+        isEndGame = false;
         StopAllCoroutines();
     }
 
@@ -56,6 +58,7 @@ public class M04_GameScreen : MonoBehaviour
     private void M04_GameManager_OnEndGame()
     {
         ButtonPause.interactable = false;
+        isEndGame = true;
     }
 
     private void M04_GameManager_OnCombo()
@@ -162,7 +165,7 @@ public class M04_GameScreen : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         PopUpText.SetActive(false);
-        ButtonPause.interactable = true;
+        ButtonPause.interactable = !isEndGame;
 
         if (type == PopUpType.LevelUP || type == PopUpType.Bonus)
         {

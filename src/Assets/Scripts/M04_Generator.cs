@@ -142,7 +142,7 @@ public class M04_Generator : MonoBehaviour
                         result = lastType;
                         continue;
                     }
-                    if (lastTypeName.Contains("O") && resultName.Contains("O"))
+                    if (lastTypeName.Contains("O") && resultName.Contains("O") && lastType != M04_HexagonType.Orange && result != M04_HexagonType.Orange)
                     {
                         result = lastType;
                         continue;
@@ -501,7 +501,6 @@ public class M04_Generator : MonoBehaviour
 
     IEnumerator ClearScreenSortedCoroutine(bool isDestroyedByUser)
     {
-        float speed = Speed;
         Speed = 0;
         while (Hexagons.Count > 0)
         {
@@ -510,7 +509,7 @@ public class M04_Generator : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
         }
 
-        Speed = speed;
+        Speed = M04_Levels.Current.Speed;
     }
 
     void ClearScreen()
